@@ -98,7 +98,7 @@ public class Line : MonoBehaviour {
             var b = StartBall[i];
             // A none entry spawns no ball but still takes its index, which leaves a gap in height
             // and scale for the balls after it.
-            if (b != Ball.COLOR.none)
+            if (b != Ball.COLOR.None)
             {
                 var ball = Instantiate(BallPrefab);
                 ball.color = b;
