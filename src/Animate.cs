@@ -46,7 +46,7 @@ public static class Animate
         }
     }
 
-    static readonly List<Animation> animations = new List<Animation>();
+    static List<Animation> animations = new List<Animation>();
     static Runner runner;
 
     /// <summary>
