@@ -26,13 +26,20 @@ public abstract class GameTest : IDisposable
 
     protected GameTest()
     {
+        Relaunch();
+        Console.SetOut(output);
+    }
+
+    /// <summary>A fresh launch: new PlayerPrefs, no objects, the game's statics as on start.</summary>
+    protected void Relaunch()
+    {
+        File.Delete(prefs);
         Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefs);
         Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
         EngineHost.Reset();
         foreach (var (field, value) in launch)
             field.SetValue(null, value is System.Collections.IList || value is UnityEngine.Events.UnityEventBase
                 ? Activator.CreateInstance(value.GetType()) : value);
-        Console.SetOut(output);
     }
 
     public void Dispose()
