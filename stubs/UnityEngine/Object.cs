@@ -55,8 +55,6 @@ namespace UnityEngine
         internal bool keep;
         Transform ownTransform;
 
-        public GameObject() : this("New Game Object") { }
-
         /// <summary>With typeof(RectTransform) among the types the object carries a RectTransform.</summary>
         public GameObject(string name, params Type[] types) : this(name, types.Contains(typeof(RectTransform)))
         {
@@ -79,7 +77,6 @@ namespace UnityEngine
         }
 
         public Transform transform => ownTransform;
-        public GameObject gameObject => this;
         public bool activeSelf => active;
         public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
@@ -144,7 +141,6 @@ namespace UnityEngine
         public override string name { get => owner.name; set => owner.name = value; }
 
         public T GetComponent<T>() => owner.GetComponent<T>();
-        public Component GetComponent(Type type) => owner.GetComponent(type);
         public T GetComponentInChildren<T>(bool includeInactive = false) => owner.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => owner.GetComponentsInChildren<T>(includeInactive);
         public void GetComponentsInChildren<T>(List<T> results) => owner.GetComponentsInChildren(results);
@@ -160,7 +156,6 @@ namespace UnityEngine
     {
         public void Invoke(string methodName, float time) => EngineHost.AddTimer(this, methodName, time, -1);
         public void InvokeRepeating(string methodName, float time, float repeatRate) => EngineHost.AddTimer(this, methodName, time, repeatRate);
-        public void CancelInvoke() => EngineHost.CancelTimers(this, null);
         public void CancelInvoke(string methodName) => EngineHost.CancelTimers(this, methodName);
         public Coroutine StartCoroutine(IEnumerator routine) => EngineHost.StartRoutine(this, routine);
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }

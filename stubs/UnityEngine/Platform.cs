@@ -61,7 +61,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime => EngineHost.FrameStep;
-        public static float time => EngineHost.Time;
     }
 
     public static class Debug
@@ -127,8 +126,6 @@ namespace UnityEngine
             return Directory.GetFiles(folder, "*.json").OrderBy(f => f, StringComparer.Ordinal)
                             .Select(f => (T)LoadFile(f, typeof(T))).ToArray();
         }
-
-        public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
 
         public static Object Load(string path, Type type)
         {

@@ -18,7 +18,7 @@ namespace UnityEngine
         public Vector3 localScale { get => m_LocalScale; set => m_LocalScale = value; }
         public Vector3 localEulerAngles { get => m_LocalRotation.eulerAngles; set => m_LocalRotation = Quaternion.Euler(value); }
 
-        public Transform parent { get => m_Parent; set => SetParent(value); }
+        public Transform parent => m_Parent;
         public Transform root => m_Parent == null ? this : m_Parent.root;
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
