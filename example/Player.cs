@@ -27,7 +27,12 @@ public static class Player
             {
                 Application.isPlaying = false;
                 Application.isEditor = true;
-                scene = i + 1 < args.Length && int.TryParse(args[i + 1], out var s) ? int.Parse(args[++i]) : 1;
+                scene = 1;
+                if (i + 1 < args.Length && int.TryParse(args[i + 1], out var index))
+                {
+                    scene = index;
+                    i++;
+                }
             }
             else if (args[i] == "--platform") Application.platform = Enum.Parse<RuntimePlatform>(args[++i]);
         }

@@ -73,14 +73,14 @@ public static class Scenes
         return label;
     }
 
-    static T Canvas<T>(string name, params Type[] components) where T : Component =>
+    static T CanvasRoot<T>(string name, params Type[] components) where T : Component =>
         Ui(name, null, new[] { typeof(Canvas) }.Concat(components).ToArray()).GetComponent<T>();
 
     /// <summary>A dialog: a disabled canvas with a raycaster, a dark background and a panel with a title and
     /// the buttons asked for (of Btn, BtnLight, BtnWide).</summary>
     static Message Dialog(string name, Type script, params string[] buttons)
     {
-        var msg = Canvas<Message>(name, typeof(GraphicRaycaster), typeof(Message), script);
+        var msg = CanvasRoot<Message>(name, typeof(GraphicRaycaster), typeof(Message), script);
         msg.GetComponent<Canvas>().enabled = false;
         msg.BlackBackgroundImage = Picture("Background", msg.transform, "black");
         msg.Panel = Ui("Panel", msg.transform).GetComponent<RectTransform>();
@@ -138,7 +138,7 @@ public static class Scenes
 
     static void IntroFade()
     {
-        var fade = Canvas<BackgroundIntroFade>("BackgroundIntroFade", typeof(BackgroundIntroFade));
+        var fade = CanvasRoot<BackgroundIntroFade>("BackgroundIntroFade", typeof(BackgroundIntroFade));
         Picture("Black", fade.transform, "black");
     }
 
@@ -226,18 +226,18 @@ public static class Scenes
 
     static void BuildMap()
     {
-        var manager = Obj("GameManager", null, typeof(GameManager));
+        Obj("GameManager", null, typeof(GameManager));
         var purchase = Obj("Purchase", null, typeof(Purchase)).GetComponent<Purchase>();
         Sounds();
         Modal();
         IntroFade();
 
-        var background = Canvas<RectTransform>("BackgroundCanvas");
+        var background = CanvasRoot<RectTransform>("BackgroundCanvas");
         var move = Picture("Background", background, "background_1").gameObject.AddComponent<BackgroundMove>();
         move.GetComponent<RectTransform>().sizeDelta = new Vector2(1080, 1920);
         move.Sprites.Add(Art("background_2"));
 
-        var mapCanvas = Canvas<RectTransform>("MapCanvas");
+        var mapCanvas = CanvasRoot<RectTransform>("MapCanvas");
         mapCanvas.localScale = Vector3.one * 0.005f;
         var scroll = Ui("MapScroll", mapCanvas).transform;
         var map = Ui("Map", scroll, typeof(Map)).GetComponent<Map>();
@@ -254,7 +254,7 @@ public static class Scenes
         var time = Ui("LevelTimeView", play.Panel, typeof(LevelTimeView)).GetComponent<LevelTimeView>();
         time.textsec = Label("Seconds", time.transform);
 
-        var hud = Canvas<RectTransform>("HUD");
+        var hud = CanvasRoot<RectTransform>("HUD");
         var stars = Label("Stars", hud).gameObject.AddComponent<StarView>();
         stars.text = stars.GetComponent<Text>();
         stars.map = map;
@@ -319,7 +319,7 @@ public static class Scenes
         drawing.CustomLineTippPrefab = tippLine;
         drawing.AllCustomLines = new[] { plainLine, oneWayLine };
 
-        var hud = Canvas<RectTransform>("HUD");
+        var hud = CanvasRoot<RectTransform>("HUD");
         var play = Clickable("PlayButton", hud).gameObject.AddComponent<PlayButton>();
         play.ButtonNormal = Art("btn_play");
         play.ButtonAutostart = Art("btn_autostart");
