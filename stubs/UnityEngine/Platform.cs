@@ -96,7 +96,6 @@ namespace UnityEngine
         public static string GetString(string key) => Values.TryGetValue(key, out var v) && v is string s ? s : "";
         public static void SetInt(string key, int value) => Values[key] = value;
         public static void SetString(string key, string value) => Values[key] = value;
-        public static void DeleteAll() => Values.Clear();
         public static void Save() => File.WriteAllText(FilePath, JsonSerializer.Serialize(Values));
     }
 
