@@ -79,12 +79,9 @@ public static class Player
 
     static bool Matches(GameObject go, string name) => go.name == name || ("/" + Path(go.transform)).EndsWith("/" + name);
 
-    static IEnumerable<GameObject> Hierarchy(GameObject go)
-    {
-        yield return go;
-        for (int i = 0; i < go.transform.childCount; i++)
-            foreach (var child in Hierarchy(go.transform.GetChild(i).gameObject)) yield return child;
-    }
+    /// <summary>The object and everything under it, inactive ones included, depth first.</summary>
+    static IEnumerable<GameObject> Hierarchy(GameObject go) =>
+        go.GetComponentsInChildren<Transform>(true).Select(t => t.gameObject);
 
     static IEnumerable<GameObject> All() =>
         EngineHost.SceneObjects.Where(go => go.transform.parent == null && go.hideFlags == HideFlags.None).SelectMany(Hierarchy);

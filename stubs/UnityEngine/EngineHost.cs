@@ -308,10 +308,11 @@ namespace UnityEngine
                 root.transform.rotation = placement.Value.Item2;
             }
             var created = root.Tree(true).ToList();
+            var components = created.SelectMany(go => go.components).Where(c => !(c is Transform)).ToArray();
             foreach (var go in created) Created(go);
-            foreach (var c in created.SelectMany(go => go.components).Where(c => !(c is Transform)).ToArray()) Register(c, false);
+            foreach (var c in components) Register(c, false);
             if (!building)
-                foreach (var c in created.SelectMany(go => go.components).ToArray()) TryAwake(c);
+                foreach (var c in components) TryAwake(c);
             return map[original];
         }
 
