@@ -123,8 +123,7 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        [NonSerialized] public bool isPlaying;
-        public void Play() => isPlaying = true;
+        public void Play() { }
     }
 
     public class AudioSource : Behaviour
