@@ -121,7 +121,7 @@ namespace UnityEngine
 
             RunTimers();
             foreach (var r in routines.ToArray())
-                if (!r.done && (r.resumeFrame > 0 ? FrameCount >= r.resumeFrame : Time >= r.resumeAt - 1e-4f)) Step(r);
+                if (!r.done && Time >= r.resumeAt - 1e-4f) Step(r);
             routines.RemoveAll(r => r.done);
             var answers = later.ToArray();
             later.Clear();
@@ -234,8 +234,8 @@ namespace UnityEngine
             bool more = false;
             Guard(() => more = r.routine.MoveNext());
             if (!more) { r.done = true; return; }
-            r.resumeFrame = r.routine.Current is WaitForSeconds ? 0 : FrameCount + 1;
-            r.resumeAt = r.routine.Current is WaitForSeconds w ? Time + w.seconds : 0;
+            // Anything but WaitForSeconds resumes on the next frame, one frame step later.
+            r.resumeAt = Time + (r.routine.Current is WaitForSeconds w ? w.seconds : FrameStep);
         }
 
         // ---- Destroy ----

@@ -179,7 +179,6 @@ namespace UnityEngine
         internal MonoBehaviour owner;
         internal IEnumerator routine;
         internal float resumeAt;
-        internal int resumeFrame;
         internal bool done;
     }
 
