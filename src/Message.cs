@@ -37,7 +37,7 @@ public class Message : MonoBehaviour
     protected virtual void Start()
     {
         // The designed position is stored before the panel is moved off-screen to -1500.
-        showpos = Panel.position;
+        showpos = Panel.anchoredPosition;
         Panel.anchoredPosition = new Vector3(0, -1500, 0);
         Panel.gameObject.SetActive(true);
 

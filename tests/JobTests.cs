@@ -34,11 +34,16 @@ public class JobTests : GameTest
     {
         Won(1, 2, 3, 4, 5);
         Start();
+        // An overlay canvas sits at the screen's middle: the panel still slides to its own place on it.
+        var play = All<Message>().Single(m => m.name == "MessagePlayLevel");
+        play.transform.position = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
         Play("wait 1", "click MapLevel(Clone)/Button 7", "wait 1");
         Assert.False(Open("MessagePlayLevel"));
 
         var dialog = Play("click MapLevel(Clone)/Button 2", "wait 1", "show MessagePlayLevel");
         Assert.Contains("\"Level 2\"", dialog);
+        Assert.Equal(0, play.Panel.anchoredPosition.x, 0.01);
+        Assert.Equal(0, play.Panel.anchoredPosition.y, 5.0);
         Assert.Equal(2, dialog.Split('\n').Count(l => l.Contains("BallIcon(Clone)")));
         Play("click BtnLight", "wait 1.5");
         Assert.False(Open("MessagePlayLevel"));
