@@ -323,7 +323,11 @@ public class GameManager : MonoBehaviour {
     private void RebuildLives() {
         if (PlayerPrefs.HasKey("lives_reducestamp")) {
             if (GetLives() < 5) {
-                var oldDate = DateTime.Parse(PlayerPrefs.GetString("lives_reducestamp"));
+                // An unparsable stamp starts the regeneration clock now, as in ReduceLives.
+                if (!DateTime.TryParse(PlayerPrefs.GetString("lives_reducestamp"), out var oldDate)) {
+                    PlayerPrefs.SetString("lives_reducestamp", DateTime.Now.ToString());
+                    return;
+                }
                 var date = DateTime.Now;
                 var diff = date - oldDate;
                 var mins = (int) diff.TotalMinutes;

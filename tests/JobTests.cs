@@ -240,6 +240,13 @@ public class JobTests : GameTest
         Play("click PlayButton", "wait 9");
         Assert.True(Open("MessageLoose"));
         Assert.Equal(4, GameManager.GetLives());
+
+        // A stamp that no longer parses (another culture) starts the clock again, as a loss does.
+        PlayerPrefs.SetInt("lives", 0);
+        PlayerPrefs.SetString("lives_reducestamp", "not a date");
+        Play("wait 1.5");
+        NoScriptFailed();
+        Assert.InRange((System.DateTime.Now - System.DateTime.Parse(PlayerPrefs.GetString("lives_reducestamp"))).TotalMinutes, 0, 0.1);
     }
 
     [Fact]
