@@ -63,9 +63,9 @@ public class GameManager : MonoBehaviour {
             // In edit mode the cache is bypassed so asset changes are picked up on every access.
             if (resourceLevelCache != null && Application.isPlaying) return resourceLevelCache;
             var levels = Resources.LoadAll<Level>("Stages");
-            // The comparer never returns 0, so levels with equal SortOrder have no fixed relative
+            // The sort is not stable, so levels with equal SortOrder have no fixed relative
             // order. Number is then reassigned from 1 in sorted order.
-            Array.Sort(levels, (a, b) => a.SortOrder >= b.SortOrder ? 1 : -1);
+            Array.Sort(levels, (a, b) => a.SortOrder.CompareTo(b.SortOrder));
             for (var i = 0; i < levels.Length; i++) levels[i].Number = i + 1;
             resourceLevelCache = levels;
             return levels;
