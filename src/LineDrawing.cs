@@ -82,6 +82,8 @@ public class LineDrawing : MonoBehaviour
             TouchMove(t.position);
         else if (t.phase == TouchPhase.Ended)
             TouchEnd(t.position);
+        else if (t.phase == TouchPhase.Canceled)
+            TouchInterrupt();
     }
 
     private void TouchBegan(Vector3 position)
