@@ -62,7 +62,7 @@ public class PlayButton : MonoBehaviour {
 
             // On a countdown level, the first press shows "0" until the first tick writes the real
             // seconds.
-            if (GameManager.CurrentStartedLevel?.AutoStartSeconds != 0 && !GameManager.CurrentStartedLevel.firedLevel)
+            if (GameManager.CurrentStartedLevel?.AutoStartSeconds != 0 && GameManager.CurrentStartedLevel?.firedLevel == false)
             {
                 if (StageGame.CurrentRun == 0)
                 {
@@ -72,7 +72,7 @@ public class PlayButton : MonoBehaviour {
                 StageGame.RunStart();
 
             }
-            else if(GameManager.CurrentStartedLevel.firedLevel && StageGame.CurrentRun == 1 && StageGame.IsBallsRunning)
+            else if(GameManager.CurrentStartedLevel?.firedLevel == true && StageGame.CurrentRun == 1 && StageGame.IsBallsRunning)
             {
                 // During the running first run of a fired level, a press speeds it up instead of
                 // starting another run.

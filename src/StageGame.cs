@@ -72,7 +72,7 @@ public class StageGame : MonoBehaviour
     {
         get
         {
-            return (!IsBallsRunning || GameManager.CurrentStartedLevel.firedLevel) && !IsFinished;
+            return (!IsBallsRunning || GameManager.CurrentStartedLevel?.firedLevel == true) && !IsFinished;
         }
     }
 
