@@ -24,7 +24,8 @@ public class ScreenUpdate : MonoBehaviour
 		InvokeRepeating ("RendererUpdate", 1, 0.2f);
 
         // Passing true then false forces both branches. Children end up matching the current
-        // position whatever their prior state, and oldState agrees with them.
+        // position whatever their prior state, and oldState agrees with them. Children inactive at
+        // Start are not collected and stay as their owner set them (a marker's unearned stars).
         UpdateState(true);
         oldState = UpdateState(false);
 	}
