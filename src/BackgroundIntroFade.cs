@@ -14,10 +14,10 @@ public class BackgroundIntroFade : MonoBehaviour {
         image = GetComponentInChildren<Image>();
         image.color = Color.black;
         GetComponent<Canvas>().enabled = true;
-        Invoke("deact", 1f);
+        Invoke("HideCanvas", 1f);
 	}
 
-    void deact()
+    void HideCanvas()
     {
         GetComponent<Canvas>().enabled = false;
     }

@@ -77,8 +77,8 @@ public class LiveView : MonoBehaviour
     /// </summary>
     public void Loosed(int livesbefore)
     {
-        // Polling stays paused for one second, then _invoke1 reveals the new count.
-        Invoke("_invoke1", 1);
+        // Polling stays paused for one second, then ShowLivesAfterLoss reveals the new count.
+        Invoke("ShowLivesAfterLoss", 1);
         updatePause = true;
         livesBefore = livesbefore;
         if (livesbefore == 0)
@@ -112,7 +112,7 @@ public class LiveView : MonoBehaviour
     /// <summary>
     /// Ends the pause started by Loosed and spawns a fading copy of the heart.
     /// </summary>
-    void _invoke1()
+    void ShowLivesAfterLoss()
     {
         updatePause = false;
         text.text = GameManager.GetLives().ToString();

@@ -32,13 +32,13 @@ public class MessageLoose : MonoBehaviour
         {
             AddManager.ShowAd();
             MsgBox.Close();
-            Invoke("Invoke1", 1f);
+            Invoke("RestartLevel", 1f);
         });
         MsgBox.BtnLight.onClick.AddListener(() =>
         {
             AddManager.ShowAd();
             MsgBox.Close();
-            Invoke("Invoke2", 1f);
+            Invoke("LoadMap", 1f);
         });
 
         // Starting with no lives opens the dialog at once with the no-lives headline.
@@ -104,13 +104,13 @@ public class MessageLoose : MonoBehaviour
         }
     }
 
-    void Invoke1()
+    void RestartLevel()
     {
         StageGame.SaveCustomLinesBeforeReload();
         GameManager.StartLevel(GameManager.CurrentStartedLevel);
     }
 
-    void Invoke2()
+    void LoadMap()
     {
         SceneManager.LoadScene(0);
     }

@@ -27,7 +27,7 @@ public class MessagePlayLevel : MonoBehaviour
             // Keeps blocking input after Close so no second tap lands before the level loads.
             GetComponent<GraphicRaycaster>().enabled = true;
             // Loading waits one second so the close and fade can play.
-            Invoke("Invoke1", 1f);
+            Invoke("StartSelectedLevel", 1f);
             MsgBox.Close();
             BackgroundIntroFade.Outro();
             Parameter l = new Parameter("level", Map.CurrentSelectedLevel.Number);
@@ -42,7 +42,7 @@ public class MessagePlayLevel : MonoBehaviour
         });
     }
 
-    void Invoke1()
+    void StartSelectedLevel()
     {
         GameManager.StartLevel(Map.CurrentSelectedLevel);
     }

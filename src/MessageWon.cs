@@ -106,10 +106,10 @@ public class MessageWon : MonoBehaviour
     {
         BackgroundIntroFade.Outro();
         // The scene loads 1 s + 2 s = 3 s after the close.
-        Invoke("InvokeTo1", 1);
+        Invoke("InvokeEndGame", 1);
         GetComponent<GraphicRaycaster>().enabled = true;
     }
-    void InvokeTo1()
+    void InvokeEndGame()
     {
         Invoke("EndGame", 2f);
     }

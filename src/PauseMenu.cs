@@ -32,10 +32,10 @@ public class PauseMenu : MonoBehaviour
     void Leave()
     {
         BackgroundIntroFade.Outro();
-        Invoke("Invoke1", 2f);
+        Invoke("LoadMap", 2f);
         SoundSystem.PlayTick();
     }
-    void Invoke1()
+    void LoadMap()
     {
         SceneManager.LoadScene(0);
     }

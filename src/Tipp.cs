@@ -29,7 +29,7 @@ public class Tipp : MonoBehaviour
 
         // The Pop trigger fires after 6 s, and only on levels with tipps.
         if (GameManager.CurrentStartedLevel.HasTipps)
-            Invoke("_Invoke1", 6f);
+            Invoke("Pop", 6f);
 
         Button.onClick.AddListener(ClickTipp);
     }
@@ -76,7 +76,7 @@ public class Tipp : MonoBehaviour
         gameObject.SetActive(false);
     }
 
-    void _Invoke1()
+    void Pop()
     {
         Animator.SetTrigger("Pop");
     }
