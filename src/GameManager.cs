@@ -228,21 +228,21 @@ public class GameManager : MonoBehaviour {
         // unlocked.
         var first = GetPrevLevel(level) == null;
 
-        var leveld = new LevelProcess() {
+        var process = new LevelProcess() {
             Won = PlayerPrefs.HasKey("Level_" + level.LevelKey + "_won") && PlayerPrefs.GetInt("Level_" + level.LevelKey +
                                                                                                "_won") == 1
         };
 
         // A level is unlocked if it was won, if the level before it was won, or if it is the first
         // level.
-        leveld.Locked = !((leveld.Won || HasPrevWon(GetPrevLevel(level))) | first);
+        process.Locked = !((process.Won || HasPrevWon(GetPrevLevel(level))) | first);
 
-        leveld.level = level;
-        leveld.UsedLines = PlayerPrefs.HasKey("Level_" + level.LevelKey + "_lines")
+        process.level = level;
+        process.UsedLines = PlayerPrefs.HasKey("Level_" + level.LevelKey + "_lines")
             ? PlayerPrefs.GetInt("Level_" + level.LevelKey + "_lines")
             : 0;
 
-        return leveld;
+        return process;
     }
 
     private static bool HasPrevWon(Level level) {

@@ -242,17 +242,17 @@ public class LineDrawing : MonoBehaviour
                 break;
             }
         }
-        foreach (Line lineGame in StageGame.Stage.LineInstances)
+        foreach (Line line in StageGame.Stage.LineInstances)
         {
             // When several lanes contain the point, the last in LineInstances wins.
-            if (lineGame != CurrentLineDrawingAction.StartLine)
+            if (line != CurrentLineDrawingAction.StartLine)
             {
-                Bounds b = lineGame.LineSprite.bounds;
+                Bounds b = line.LineSprite.bounds;
 
                 b.extents = Vector3.Scale(b.extents, new Vector3(1f, 1f, 1f));
                 if (b.Contains(targetPosition))
                 {
-                    foundLine = lineGame;
+                    foundLine = line;
                 }
             }
         }
@@ -315,13 +315,13 @@ public class LineDrawing : MonoBehaviour
         {
             return false;
         }
-        foreach (Line lineGame in StageGame.Stage.LineInstances)
+        foreach (Line line in StageGame.Stage.LineInstances)
         {
-            Bounds b = lineGame.GetComponentInChildren<BoxCollider2D>().bounds;
+            Bounds b = line.GetComponentInChildren<BoxCollider2D>().bounds;
             b.extents = Vector3.Scale(b.extents, new Vector3(1f, 1f, 1f));
             if (b.Contains(position))
             {
-                foundSelectLine = lineGame;
+                foundSelectLine = line;
             }
         }
 
@@ -365,8 +365,7 @@ public class LineDrawing : MonoBehaviour
     {
         CustomLine newLine = Instantiate(prefab);
         newLine.transform.position = position;
-        LineDrawingAction LineDrawingAction = new LineDrawingAction(position, StartLine, newLine);
-        return LineDrawingAction;
+        return new LineDrawingAction(position, StartLine, newLine);
     }
 
     /// <summary>
@@ -386,13 +385,13 @@ public class LineDrawing : MonoBehaviour
         positionEnd.y = snap.PosY;
 
 
-        LineDrawingAction LineDrawingAction = NewLineDrawingAction(positionStart, start, AllCustomLines[snap.LineType]);
-        LineDrawingAction.CurrentTargetLine = end;
-        LineDrawingAction.CurrentTargetPosition = positionEnd;
+        LineDrawingAction action = NewLineDrawingAction(positionStart, start, AllCustomLines[snap.LineType]);
+        action.CurrentTargetLine = end;
+        action.CurrentTargetPosition = positionEnd;
 
-        CustomLine newLine = LineDrawingAction.CustomLineInstance;
-        newLine.StretchBetween(LineDrawingAction.StartPosition, new Vector3(positionEnd.x, LineDrawingAction.StartPosition.y, positionEnd.z));
+        CustomLine newLine = action.CustomLineInstance;
+        newLine.StretchBetween(action.StartPosition, new Vector3(positionEnd.x, action.StartPosition.y, positionEnd.z));
         AllCustomLinesPlaced.Add(newLine);
-        return LineDrawingAction;
+        return action;
     }
 }

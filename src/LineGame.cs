@@ -106,7 +106,7 @@ public class LineGame : MonoBehaviour
     /// </summary>
     public void RunUpdate()
     {
-        Line lineLine = GetComponent<Line>();
+        Line thisLine = GetComponent<Line>();
         List<Ball> tempList = new List<Ball>();
         tempList.AddRange(CurrentBallsOnLine);
         foreach (Ball ball in tempList)
@@ -136,7 +136,7 @@ public class LineGame : MonoBehaviour
                 Vector3 TargetPos = Vector3.zero;
                 Vector3 StartPos = Vector3.zero;
 
-                if (line.StartLine == lineLine)
+                if (line.StartLine == thisLine)
                 {
                     TargetLine = line.EndLine;
                     TargetPos = line.EndPos;
@@ -168,18 +168,18 @@ public class LineGame : MonoBehaviour
 
     public void PosBall(Ball ball)
     {
-        Line lineLine = GetComponent<Line>();
+        Line thisLine = GetComponent<Line>();
         Vector3 pos = ball.transform.position;
         pos.x = transform.position.x;
         // The clamp keeps the ball between the top and EndY, so reaching the bottom is an exact
         // equality, and the end check repeats every frame while the ball stays there.
-        pos.y -= lineLine.Speed * Time.deltaTime * 1.1f * StageGame.RunSpeed;
+        pos.y -= thisLine.Speed * Time.deltaTime * 1.1f * StageGame.RunSpeed;
         pos.y = Mathf.Clamp(pos.y, EndY, StartY);
 
         if (pos.y == EndY)
         {
             BallEndCheck(ball);
-            lineLine.TargetSprite.enabled = false;
+            thisLine.TargetSprite.enabled = false;
         }
 
         // Easing 20% toward the target each frame smooths both the snap to the lane's x and the

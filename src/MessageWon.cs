@@ -96,9 +96,9 @@ public class MessageWon : MonoBehaviour
       FirebaseAnalytics.LogEvent("won_level_"+GameManager.CurrentStartedLevel.Number, livesP, ratingP, usedlinesP, timeMinutesP, timeSecondsP,OHFSP);
         
         //Facebook Event
-      var PARAM = new Dictionary<string, object>();
-      PARAM["Level"] = GameManager.CurrentStartedLevel.Number;
-      FB.LogAppEvent("fb_mobile_level_achieved",1,PARAM);
+      var parameters = new Dictionary<string, object>();
+      parameters["Level"] = GameManager.CurrentStartedLevel.Number;
+      FB.LogAppEvent("fb_mobile_level_achieved",1,parameters);
 
     }
 

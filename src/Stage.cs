@@ -181,11 +181,11 @@ public class Stage : MonoBehaviour
         {
             float d = LineDistance;
             d = Mathf.Clamp(d / (lines.Length * 0.5f), .75f, 1.5f);
-            Line line1 = lines[i];
-            line1.transform.position = new Vector2((i * d) - (lines.Length - 1) * d / 2, LinePosition + Line.YOffset);
-            Vector3 position = line1.transform.position;
+            Line line = lines[i];
+            line.transform.position = new Vector2((i * d) - (lines.Length - 1) * d / 2, LinePosition + Line.YOffset);
+            Vector3 position = line.transform.position;
             position.y -= 0.2f;
-            line1.UpdateStartBallBehaviour(BallPrefab, position);
+            line.UpdateStartBallBehaviour(BallPrefab, position);
         }
     }
 
