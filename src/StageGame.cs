@@ -90,7 +90,7 @@ public class StageGame : MonoBehaviour
     /// Counts only the first start ball of each line, so a row is the front slot of every non-empty
     /// line; lines with no start balls are skipped.
     /// </summary>
-    public int CollectedBallsMaxCurrenRow
+    public int CollectedBallsMaxCurrentRow
     {
         get
         {
@@ -332,7 +332,7 @@ public class StageGame : MonoBehaviour
             {
                 // Once any ball has failed this branch is skipped, so the row counter is not reset
                 // and BallStateUpdate ends the stage when the row fills.
-                if (singleton._CollectedBallsThisRow == singleton.CollectedBallsMaxCurrenRow)
+                if (singleton._CollectedBallsThisRow == singleton.CollectedBallsMaxCurrentRow)
                 {
                     Debug.Log("Collected this Row!");
                     // Reset before pausing so the next row counts from zero; placed custom lines
@@ -341,7 +341,7 @@ public class StageGame : MonoBehaviour
                     RunPause();
                     LineDrawing.AllCustomLinesPlaced.ForEach(c => c.Fixed = true);
                 }
-                Debug.Log("Ball Collected correct " + singleton._CollectedBalls + " / " + CollectedBallsMax + "(This row: "+ singleton.CollectedBallsMaxCurrenRow + ")");
+                Debug.Log("Ball Collected correct " + singleton._CollectedBalls + " / " + CollectedBallsMax + "(This row: "+ singleton.CollectedBallsMaxCurrentRow + ")");
             }
         }
         else
@@ -360,7 +360,7 @@ public class StageGame : MonoBehaviour
     /// </summary>
     static void BallStateUpdate()
     {
-        if(singleton._BallsFailed && singleton._CollectedBallsThisRow == singleton.CollectedBallsMaxCurrenRow)
+        if(singleton._BallsFailed && singleton._CollectedBallsThisRow == singleton.CollectedBallsMaxCurrentRow)
         {
             Debug.Log("Row Verloren!");
             singleton._AllBallsCollected = false;

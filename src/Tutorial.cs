@@ -14,14 +14,14 @@ public class Tutorial : MonoBehaviour
     public int TutorialLevel;
     bool TutorialEnded;
 
-    int currenStep;
+    int currentStep;
     public static int CurrentTutorialStep
     {
         get
         {
             if (singleton == null)
                 return 0;
-            return singleton.currenStep;
+            return singleton.currentStep;
         }
     }
 
@@ -39,7 +39,7 @@ public class Tutorial : MonoBehaviour
 
     void TutorialStart()
     {
-        if (Steps.Length>0 && currenStep == 0)
+        if (Steps.Length>0 && currentStep == 0)
         {
             SetStepActive(0);
         }
@@ -56,12 +56,12 @@ public class Tutorial : MonoBehaviour
             {
                 // Steps advance only one at a time; a request that skips or repeats a step is
                 // ignored.
-                if(step == singleton.currenStep+1)
+                if(step == singleton.currentStep+1)
                 {
                     singleton.Steps.ToList().ForEach(s => {SetStepInActive(singleton.Steps.ToList().IndexOf(s)); });
 
                     SetStepActive(step);
-                    singleton.currenStep = step;
+                    singleton.currentStep = step;
                 }
             }
         }
