@@ -182,10 +182,7 @@ public class GameManager : MonoBehaviour {
             var date = DateTime.Parse(startDate);
             var diff = DateTime.Now - date;
             diff = new TimeSpan(1, 0, 0) - diff;
-            float mins = diff.Minutes;
-            float secs = diff.Seconds;
-
-            return mins.ToString("00") + ":" + secs.ToString("00");
+            return diff.Minutes.ToString("00") + ":" + diff.Seconds.ToString("00");
         }
         catch { }
 

@@ -46,8 +46,7 @@ public class Line : MonoBehaviour {
 
         // Width is fixed at 0.5 and length is Height. The sprite must use Sliced or Tiled draw
         // mode for size to have any effect.
-        var s = new Vector2(0.5f,Height);
-        LineSprite.size = s;
+        LineSprite.size = new Vector2(0.5f,Height);
         var pos = Vector3.zero;
         // Shifts the sprite down by half its length so that its top sits at the line's origin. For
         // Height 7 the centre lands at y = -3.5 and the line spans 0 to -7.
@@ -119,7 +118,7 @@ public class Line : MonoBehaviour {
                 var scl = ball.transform.localScale;
                 // Scale shrinks by 1/(i+1): the first ball is full size, the second half size and
                 // the third a third.
-                scl = scl * (1.0f / ((float)i + 1));
+                scl = scl * (1.0f / (i + 1));
                 ball.transform.localScale = scl;
 
                 StartBallInstances.Add(ball);

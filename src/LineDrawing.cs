@@ -203,8 +203,7 @@ public class LineDrawing : MonoBehaviour
     {
         if (CurrentLineDrawingAction != null)
         {
-            RaycastHit2D[] results;
-            results = Physics2D.LinecastAll(CurrentLineDrawingAction.StartPosition, targetPos);
+            RaycastHit2D[] results = Physics2D.LinecastAll(CurrentLineDrawingAction.StartPosition, targetPos);
             for (int i = 0; i < results.Length; i++)
             {
                 if (results[i].collider != null 
@@ -230,8 +229,7 @@ public class LineDrawing : MonoBehaviour
     {
         Line foundLine = null;
         targetPosition = new Vector3(targetPosition.x, CurrentLineDrawingAction.StartPosition.y, targetPosition.z);
-        RaycastHit2D[] results;
-        results = Physics2D.LinecastAll(CurrentLineDrawingAction.StartPosition, targetPosition);
+        RaycastHit2D[] results = Physics2D.LinecastAll(CurrentLineDrawingAction.StartPosition, targetPosition);
         for (int i = 0; i < results.Length; i++)
         {
             if (results[i].collider != null
@@ -270,10 +268,9 @@ public class LineDrawing : MonoBehaviour
             }
             
             CurrentLineDrawingAction.CurrentTargetLine = foundLine;
-            Vector3 targetPos = targetPosition;
-            targetPos.x = foundLine.transform.position.x;
-            CurrentLineDrawingAction.CurrentTargetPosition = targetPos;
-            UpdateLineDrawingAction(targetPos);
+            targetPosition.x = foundLine.transform.position.x;
+            CurrentLineDrawingAction.CurrentTargetPosition = targetPosition;
+            UpdateLineDrawingAction(targetPosition);
             StageGame.InsertCustomLine(CurrentLineDrawingAction);
 
             Tutorial.PopupTutorialStep(1, 1);

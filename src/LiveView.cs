@@ -36,7 +36,7 @@ public class LiveView : MonoBehaviour
         text.text = GameManager.GetLives().ToString();
         if (liveinfotext != null)
         {
-            liveinfotext.GetComponent<Text>().color = new Color(0, 0, 0, 0);
+            liveinfotext.color = new Color(0, 0, 0, 0);
             liveinfotext.text = string.Format(Language.MsgLooseNoLiveInfoText, GameManager.NextLiveGenerationTime);
         }
         // Polling starts immediately and repeats every 0.5 seconds until the object is destroyed.
@@ -86,7 +86,7 @@ public class LiveView : MonoBehaviour
             Image.color = defaultImageColor;
             text.color = Color.black;
         }
-        liveinfotext.GetComponent<Text>().color = new Color(0, 0, 0, 0);
+        liveinfotext.color = new Color(0, 0, 0, 0);
         tryagain.interactable = GameManager.GetLives() > 0;
     }
 
@@ -103,7 +103,7 @@ public class LiveView : MonoBehaviour
 
         if (infotexton)
         {
-            liveinfotext.GetComponent<Text>().color = Color.Lerp(liveinfotext.GetComponent<Text>().color, Color.black, 0.05f * Time.deltaTime * Constants.AnimationSpeed);
+            liveinfotext.color = Color.Lerp(liveinfotext.color, Color.black, 0.05f * Time.deltaTime * Constants.AnimationSpeed);
 
         }
 
@@ -119,12 +119,11 @@ public class LiveView : MonoBehaviour
         // With zero lives left no copy is spawned.
         if (livesBefore > 0)
         {
-            Image animatedImageCopy = Instantiate(Image, Image.transform.position, Image.transform.rotation);
+            animatedImageCopy = Instantiate(Image, Image.transform.position, Image.transform.rotation);
             // Parented to the heart with world position kept, so it sits exactly over it.
             animatedImageCopy.transform.SetParent(Image.transform, true);
             animatedImageCopy.transform.localScale = Image.transform.localScale;
             animatedImageCopyTargetPos = Image.transform.position + Vector3.up * 0.5f;
-            this.animatedImageCopy = animatedImageCopy;
         }
 
         // The info text fades in only while below the 5-life cap.

@@ -221,7 +221,7 @@ public class Map : MonoBehaviour
                 RectTransform rect = Instantiate(ConnectionLinePrefab);
                 rect.SetParent(ConnectionLineContainer);
                 rect.localScale = Vector3.one;
-                rect.GetComponent<RectTransform>().localPosition = Vector3.one;
+                rect.localPosition = Vector3.one;
                 Vector3 rectPos = rect.anchoredPosition;
                 rectPos.y = (pos.y) - 200;
                 // Segments sit half a step back, between two markers, 200 below the upper one, and

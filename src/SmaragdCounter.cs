@@ -64,13 +64,12 @@ public class SmaragdCounter : MonoBehaviour
         // in the new value.
         text.text = oldval.ToString();
 
-        var oldest = targetPos;
         var newdest = new Vector3(targetPos.x + 1000, targetPos.y, targetPos.z);
         // The slide is cancelled before each new one, so a change during an animation restarts the
         // slide.
         Animate.CancelAnimations(Rect);
         Animate.CustomAnimation(Rect, null,delegate(Transform t, float anim) {
-            Rect.anchoredPosition = Vector3.Lerp(Rect.anchoredPosition, oldest, 0.1f * anim);
+            Rect.anchoredPosition = Vector3.Lerp(Rect.anchoredPosition, targetPos, 0.1f * anim);
         }, null,0,5);
 
         Animate.CustomAnimation(text.transform, delegate (Transform t) {

@@ -179,8 +179,7 @@ public class Stage : MonoBehaviour
         Line[] lines = LineInstances;
         for (int i = 0; i < lines.Length; i++)
         {
-            float d = LineDistance;
-            d = Mathf.Clamp(d / (lines.Length * 0.5f), .75f, 1.5f);
+            float d = Mathf.Clamp(LineDistance / (lines.Length * 0.5f), .75f, 1.5f);
             Line line = lines[i];
             line.transform.position = new Vector2((i * d) - (lines.Length - 1) * d / 2, LinePosition + Line.YOffset);
             Vector3 position = line.transform.position;

@@ -16,9 +16,8 @@ public class Transformator : StageElement
             // Do the transformation
             Ball.COLOR targetColor = transformationColor;
             SetColor(ball.color);
-            Sprite sprite = ball.ballskins.GetColor(targetColor);
             ball.color = targetColor;
-            ball.sprite.sprite = sprite;
+            ball.sprite.sprite = ball.ballskins.GetColor(targetColor);
 
             GetComponent<Animator>().SetTrigger("Activate");
             transformed.Add(ball);
@@ -36,8 +35,7 @@ public class Transformator : StageElement
     public void SetColor(Ball.COLOR color)
     {
         // Update Sprite and color.
-        Sprite sprite = spriteCollection.GetColor(color);
-        ballrenderer.sprite = sprite;
+        ballrenderer.sprite = spriteCollection.GetColor(color);
         transformationColor = color;
     }
 

@@ -204,7 +204,7 @@ namespace UnityEngine
 
         internal static void CancelTimers(MonoBehaviour target, string method)
         {
-            foreach (var t in timers.Where(t => t.target == (Object)target && t.method == method)) t.cancelled = true;
+            foreach (var t in timers.Where(t => t.target == target && t.method == method)) t.cancelled = true;
         }
 
         static void RunTimers()
