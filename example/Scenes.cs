@@ -234,7 +234,7 @@ public static class Scenes
 
         var background = CanvasRoot<RectTransform>("BackgroundCanvas");
         var move = Picture("Background", background, "background_1").gameObject.AddComponent<BackgroundMove>();
-        move.GetComponent<RectTransform>().sizeDelta = new Vector2(1080, 1920);
+        move.GetComponent<RectTransform>().sizeDelta = new Vector2(Screen.width, Screen.height);
         move.Sprites.Add(Art("background_2"));
 
         var mapCanvas = CanvasRoot<RectTransform>("MapCanvas");

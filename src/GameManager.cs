@@ -280,7 +280,7 @@ public class GameManager : MonoBehaviour {
 
     /// <summary>
     /// Returns the count before the decrement. With no stored count it writes StartSmaragd - 1 and
-    /// returns 10 regardless of StartSmaragd.
+    /// returns StartSmaragd.
     /// </summary>
     public static int ReduceLives() {
         if (PlayerPrefs.HasKey("lives")) {
@@ -310,7 +310,7 @@ public class GameManager : MonoBehaviour {
 
         PlayerPrefs.SetInt("lives", Constants.StartSmaragd - 1);
         PlayerPrefs.SetString("lives_reducestamp", DateTime.Now.ToString());
-        return 10;
+        return Constants.StartSmaragd;
     }
 
     /// <summary>
