@@ -10,7 +10,7 @@ public class JobTests : GameTest
     static MapLevel Marker(int number) => All<MapLevel>().Single(m => m.level.Number == number);
 
     [Fact]
-    public void Job01_MapShowsNumberedLevelsBadgesStarsBorderAndLives()
+    public void MapShowsNumberedLevelsBadgesStarsBorderAndLives()
     {
         Won(1);
         Start();
@@ -30,7 +30,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job02_ChooseALevel()
+    public void ChooseALevel()
     {
         Won(1, 2, 3, 4, 5);
         Start();
@@ -56,7 +56,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job03_StageIsBuiltFromTheLevel()
+    public void StageIsBuiltFromTheLevel()
     {
         Won(1, 2);
         Start();
@@ -73,7 +73,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job04_DrawConnectors()
+    public void DrawConnectors()
     {
         Start();
         OpenLevel(1);
@@ -88,7 +88,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job05_RemoveConnectors()
+    public void RemoveConnectors()
     {
         Start();
         OpenLevel(1);
@@ -99,7 +99,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job06_RunPlaysRowByRow()
+    public void RunPlaysRowByRow()
     {
         Won(1, 2, 3, 4, 5);
         Start();
@@ -116,7 +116,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job07_StageElements()
+    public void StageElements()
     {
         Won(1, 2, 3);
         Start();
@@ -141,7 +141,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job08_WinSavesProgressAndReturnsToTheMap()
+    public void WinSavesProgressAndReturnsToTheMap()
     {
         Start();
         OpenLevel(1);
@@ -162,7 +162,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job09_LoseCostsALifeAndTryAgainKeepsTheConnectors()
+    public void LoseCostsALifeAndTryAgainKeepsTheConnectors()
     {
         Start();
         OpenLevel(1);
@@ -185,7 +185,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job10_TimedLevelCountsDownAndStartsByItself()
+    public void TimedLevelCountsDownAndStartsByItself()
     {
         Won(1, 2, 3, 4, 5);
         Start();
@@ -205,7 +205,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job11_FiredLevelRunsSlowlyWhileDrawingAndSpeedsUp()
+    public void FiredLevelRunsSlowlyWhileDrawingAndSpeedsUp()
     {
         Won(1, 2, 3, 4, 5, 6);
         Start();
@@ -222,7 +222,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job12_LivesComeBackAndTheFreeHourKeepsThem()
+    public void LivesComeBackAndTheFreeHourKeepsThem()
     {
         PlayerPrefs.SetInt("lives", 2);
         PlayerPrefs.SetString("lives_reducestamp", System.DateTime.Now.AddMinutes(-70).ToString());
@@ -250,7 +250,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job13_TippCostsALifeAndDrawsTheHints()
+    public void TippCostsALifeAndDrawsTheHints()
     {
         Won(1);
         Start();
@@ -272,7 +272,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job14_TutorialStepsOnLevelOne()
+    public void TutorialStepsOnLevelOne()
     {
         Start();
         OpenLevel(1);
@@ -283,7 +283,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job15_LeaveTheStage()
+    public void LeaveTheStage()
     {
         Start();
         OpenLevel(1);
@@ -299,7 +299,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job16_SoundSettingIsSavedAndSilences()
+    public void SoundSettingIsSavedAndSilences()
     {
         Start();
         Assert.Contains("[audio] Click", Play("wait 1", "click SettingsButton"));
@@ -309,7 +309,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job17_ShopListsPricesAndAPurchaseIsDeclined()
+    public void ShopListsPricesAndAPurchaseIsDeclined()
     {
         Start();
         var shop = Play("wait 1", "click ShopButton", "show Items");
@@ -327,7 +327,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job18_TextsFollowTheSystemLanguage()
+    public void TextsFollowTheSystemLanguage()
     {
         System.Environment.SetEnvironmentVariable("LANG", "de_DE.UTF-8");
         Start();
@@ -338,7 +338,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job19_ServicesStartAndResumeReportsActivation()
+    public void ServicesStartAndResumeReportsActivation()
     {
         Start();
         Assert.Contains("[analytics] dependencies Available", Output);
@@ -347,7 +347,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job20_EditingLaysOutLanesAndDrawsTheMap()
+    public void EditingLaysOutLanesAndDrawsTheMap()
     {
         Start("--edit", "1");
         var stage = Play("set Stage Lines 3", "wait 0.1", "show Stage");
@@ -363,7 +363,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job21_AdsAreAskedForAfterAWinOrALoss()
+    public void AdsAreAskedForAfterAWinOrALoss()
     {
         Start();
         OpenLevel(1);
