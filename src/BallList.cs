@@ -18,7 +18,7 @@ public class BallList : MonoBehaviour {
         {
             Destroy(item.gameObject);
         }
-        float cnt = 0;
+        float delay = 0;
         foreach (var line in level.lines)
         {
             foreach (var ballcolor in line.StartBalls)
@@ -33,8 +33,8 @@ public class BallList : MonoBehaviour {
                     img.color = Color.magenta;
                     // Each icon starts 0.15 s after the previous one, after a 0.3 s lead: 0.3,
                     // 0.45, 0.6 and so on.
-                    Animate.DropIn(img.transform, Vector3.one, 1.0f, cnt + 0.3f);
-                    cnt += 0.15f;
+                    Animate.DropIn(img.transform, Vector3.one, 1.0f, delay + 0.3f);
+                    delay += 0.15f;
                 }
             }
         }

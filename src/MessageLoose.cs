@@ -76,14 +76,14 @@ public class MessageLoose : MonoBehaviour
                 // Elapsed ticks since Start; e.g. 90 seconds logs time_minutes 1.5 and
                 // time_seconds 90.
                 TimeSpan t = new TimeSpan(DateTime.Now.Ticks - starttime.Ticks);
-                Parameter l = new Parameter("level", GameManager.CurrentStartedLevel.Number);
-                Parameter p = new Parameter("lives", GameManager.GetLives());
-                Parameter m = new Parameter("time_minutes", t.TotalMinutes);
-                Parameter s = new Parameter("time_seconds", t.TotalSeconds);
-                Parameter o = new Parameter("OHFS", GameManager.GetOHFSRemainTimeString());
-                FirebaseAnalytics.LogEvent("loose_level", l, p, m, s, o);
+                Parameter levelP = new Parameter("level", GameManager.CurrentStartedLevel.Number);
+                Parameter livesP = new Parameter("lives", GameManager.GetLives());
+                Parameter timeMinutesP = new Parameter("time_minutes", t.TotalMinutes);
+                Parameter timeSecondsP = new Parameter("time_seconds", t.TotalSeconds);
+                Parameter OHFSP = new Parameter("OHFS", GameManager.GetOHFSRemainTimeString());
+                FirebaseAnalytics.LogEvent("loose_level", levelP, livesP, timeMinutesP, timeSecondsP, OHFSP);
                 // A second event is named per level so each level can be counted on its own.
-                FirebaseAnalytics.LogEvent("loose_level_" + GameManager.CurrentStartedLevel.Number, p, m, s, o);
+                FirebaseAnalytics.LogEvent("loose_level_" + GameManager.CurrentStartedLevel.Number, livesP, timeMinutesP, timeSecondsP, OHFSP);
             }
         });
 

@@ -30,11 +30,11 @@ public class MessagePlayLevel : MonoBehaviour
             Invoke("StartSelectedLevel", 1f);
             MsgBox.Close();
             BackgroundIntroFade.Outro();
-            Parameter l = new Parameter("level", Map.CurrentSelectedLevel.Number);
-            Parameter lv = new Parameter("lives", GameManager.GetLives());
-            Parameter s = new Parameter("stars", Map.Stars);
-            FirebaseAnalytics.LogEvent("start_level", l, lv, s);
-            FirebaseAnalytics.LogEvent("start_level_" + Map.CurrentSelectedLevel.Number, lv, s);
+            Parameter levelP = new Parameter("level", Map.CurrentSelectedLevel.Number);
+            Parameter livesP = new Parameter("lives", GameManager.GetLives());
+            Parameter starsP = new Parameter("stars", Map.Stars);
+            FirebaseAnalytics.LogEvent("start_level", levelP, livesP, starsP);
+            FirebaseAnalytics.LogEvent("start_level_" + Map.CurrentSelectedLevel.Number, livesP, starsP);
         });
         MsgBox.BtnLight.onClick.AddListener(() =>
         {
